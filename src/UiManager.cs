@@ -43,6 +43,7 @@ public class UiManager : MonoBehaviour
 
 	public void OnMenuBtn()
 	{
+		Time.timeScale = 1;
 		Application.LoadLevel("MainMenuGame");
 		if(IntegrationManager.Instance)
 		{

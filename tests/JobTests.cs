@@ -1,0 +1,161 @@
+// A test a job of shared/JOBS.md through the example's scenes and commands, then the rules they rest
+// on. The engine stand-in is static, so the tests share one class.
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class JobTests
+{
+	static readonly string[] ToGamePlay = { "LevelSelection Level1", "wait 2.02" };
+
+	public JobTests()
+	{
+		Time.timeScale = 1;
+		Application.hasQuit = false;
+		Host.Start();
+	}
+
+	// Runs the example's commands; returns what came out on the console.
+	static string Run(params string[] commands)
+	{
+		var output = new StringWriter();
+		Console.SetOut(output);
+		Console.SetError(output);
+		Array.ForEach(commands, Host.Command);
+		return output.ToString();
+	}
+
+	static GameObject Find(string name) => PlayerLoop.Find(name);
+	static int Count(string output, string text) => output.Split(text).Length - 1;
+
+	[Fact]
+	public void PlayShowsTheLevelPanel()
+	{
+		Assert.Contains("home ad shown", Run("LevelSelection PlayButtonClicked"));
+		Assert.True(Find("LevelSelectionPanel").activeSelf);
+	}
+
+	[Fact]
+	public void ExitAsksThenQuits()
+	{
+		Run("LevelSelection ExitPannelClicked");
+		Assert.True(Find("ExitPanel").activeSelf);
+		Run("LevelSelection ExitNoBtnClicked");
+		Assert.False(Find("ExitPanel").activeSelf);
+		Assert.Contains("exit ad shown", Run("LevelSelection ExitButtonClicked"));
+		Assert.True(Application.hasQuit);
+	}
+
+	[Fact]
+	public void LevelLoadsTwoSecondsAfterTheClickEvenAfterPauseAndMenu()
+	{
+		Run("LevelSelection Level4", "wait 1.9");
+		Assert.Equal(4, LevelSelection.LevelNum);
+		Assert.True(Find("LoadingPanel").activeSelf);
+		Assert.Equal(0, Application.loadedLevel);
+		Run("wait 0.2");
+		Assert.Equal(1, Application.loadedLevel);
+		Run("UiManager OnPauseBtn", "UiManager OnMenuBtn", "wait 0.02");
+		Run(ToGamePlay);
+		Assert.Equal(1, Application.loadedLevel);
+	}
+
+	[Fact]
+	public void SplashSceneReloadsTheMenu()
+	{
+		var panel = Find("LevelSelectionPanel");
+		Run("LevelSelection SplashScene", "wait 0.02");
+		Assert.Equal(0, Application.loadedLevel);
+		Assert.False(panel);
+		Assert.NotNull(Find("LevelSelectionPanel"));
+	}
+
+	[Fact]
+	public void LoadingBarFollowsTheAsyncLoadByNameAndByIndex()
+	{
+		foreach (var level in new[] { "GamePlay", "1" })
+		{
+			Host.Start();
+			var bar = Find("LoadingBar").GetComponent<Image>();
+			var loading = Find("Loading");
+			Assert.DoesNotContain("ads Time", Run("Loading levelName " + level, "Loading SetActive true", "wait 0.04"));
+			Assert.Equal(0.5f, bar.fillAmount);
+			Assert.Contains("ads Time", Run("wait 0.02"));
+			Assert.Equal(0, Application.loadedLevel);
+			Run("wait 0.02");
+			Assert.False(loading);
+			Assert.Equal(1, Application.loadedLevel);
+		}
+	}
+
+	[Fact]
+	public void PauseResumeReplayAndMenu()
+	{
+		Run(ToGamePlay);
+		var car = Find("Car");
+		var output = Run("UiManager OnPauseBtn");
+		Assert.Equal(0, Time.timeScale);
+		Assert.True(Find("PausePanel").activeSelf);
+		output += Run("UiManager OnResumeBtn");
+		Assert.Equal(1, Time.timeScale);
+		Assert.False(Find("PausePanel").activeSelf);
+		output += Run("UiManager OnPauseBtn", "UiManager OnReplyBtn", "wait 0.02");
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.False(car);
+		Assert.Equal(1, Time.timeScale);
+		output += Run("UiManager OnPauseBtn", "UiManager OnMenuBtn", "wait 0.02");
+		Assert.Equal(0, Application.loadedLevel);
+		Assert.Equal(1, Time.timeScale);
+		Assert.Equal(6, Count(output, "pause ad shown"));
+	}
+
+	[Fact]
+	public void AiBulletsRunThePowerBarDownToGameOver()
+	{
+		Run(ToGamePlay);
+		Run("wait 1.1");
+		var power = Find("Power").GetComponent<Image>();
+		Assert.Equal(1, power.fillAmount);
+		Run("Car OnTriggerEnter Car");
+		Assert.Equal(1, power.fillAmount);
+		for (int hit = 0; hit < 24; hit++) Run("Car OnTriggerEnter AiBullet(Clone)");
+		Assert.Equal(0.04f, power.fillAmount, 4);
+		Assert.False(Find("GameOverUi").activeSelf);
+		Run("Car OnTriggerEnter AiBullet(Clone)");
+		Assert.Equal(0, power.fillAmount);
+		Assert.True(Find("GameOverUi").activeSelf);
+		Assert.Equal(0, Time.timeScale);
+	}
+
+	[Fact]
+	public void EnemyFiresAfterOneSecondThenEveryTwoButNotWhilePaused()
+	{
+		Run(ToGamePlay);
+		Assert.Equal(0, Count(Run("wait 0.9"), "Fire called"));
+		Assert.Equal(1, Count(Run("wait 0.2"), "Fire called"));
+		Assert.Equal(new Vector3(0, -5, -90), Find("AiBullet(Clone)").GetComponent<Rigidbody>().velocity);
+		Assert.Equal(0, Count(Run("wait 1.8"), "Fire called"));
+		Assert.Equal(1, Count(Run("wait 0.2"), "Fire called"));
+		Assert.Equal(0, Count(Run("UiManager OnPauseBtn", "wait 3"), "Fire called"));
+	}
+
+	[Fact]
+	public void PlayerFiresAtTheEnemy()
+	{
+		Run(ToGamePlay);
+		Run("Car fireplayer");
+		Assert.Equal(new Vector3(0, -5, 90), Find("Bullet(Clone)").GetComponent<Rigidbody>().velocity);
+	}
+
+	[Fact]
+	public void PathGizmosMarkWaypointsAndDrawTheLine()
+	{
+		Run(ToGamePlay);
+		var output = Run("PathManager OnDrawGizmos");
+		Assert.Equal(3, Count(output, "gizmo sphere RGBA(1.000, 0.922, 0.016, 0.500)"));
+		Assert.Contains("gizmo cube RGBA(1.000, 0.000, 1.000, 0.500) at (5.0, 0.0, 10.0)", output);
+		Assert.Contains("gizmo line RGBA(1.000, 0.922, 0.016, 0.500) from (0.0, 0.0, 10.0) to (5.0, 0.0, 20.0)", output);
+	}
+}
