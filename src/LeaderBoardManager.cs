@@ -26,6 +26,8 @@ public class LeaderBoardManager : MonoBehaviour {
 		if(hasServices) {
 			UM_GameServiceManager.OnPlayerConnected += OnPlayerConnected;
 			UM_GameServiceManager.OnPlayerDisconnected += OnPlayerDisconnected;
+			GameCenterManager.OnAuthFinished += OnAuthFinished;
+			GameCenterManager.OnScoreSubmitted += OnScoreSubmitted;
 		}
 	}
 	void OnPlayerConnected() {
@@ -166,10 +168,6 @@ public class LeaderBoardManager : MonoBehaviour {
 					isAvatarLoaded = true;
 					UM_GameServiceManager.Instance.Player.LoadSmallPhoto ();
 				}
-
-					// This runs every frame while hasServices is set, so it overwrites the name
-					// that OnPlayerConnected puts in PlayerName.
-					PlayerName.text = "Connected";
 			}else
 			{
 				PlayerName.text = "Disconnected";

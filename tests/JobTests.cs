@@ -14,6 +14,7 @@ public class JobTests
 	{
 		Time.timeScale = 1;
 		Application.hasQuit = false;
+		UM_GameServiceManager.Instance = new UM_GameServiceManager();
 		Host.Start();
 	}
 
@@ -157,5 +158,42 @@ public class JobTests
 		Assert.Equal(3, Count(output, "gizmo sphere RGBA(1.000, 0.922, 0.016, 0.500)"));
 		Assert.Contains("gizmo cube RGBA(1.000, 0.000, 1.000, 0.500) at (5.0, 0.0, 10.0)", output);
 		Assert.Contains("gizmo line RGBA(1.000, 0.922, 0.016, 0.500) from (0.0, 0.0, 10.0) to (5.0, 0.0, 20.0)", output);
+	}
+
+	[Fact]
+	public void GameServicesConnectThenSubmitAndShow()
+	{
+		var output = Run("LeaderBoardManager ShowLeaderBoardUI", "wait 0.04");
+		Assert.Contains("[pop-up] Player Authed : ID: G:" + Environment.UserName, output);
+		Assert.Equal(Environment.UserName, Find("PlayerName").GetComponent<Text>().text);
+		Assert.NotNull(Find("PlayerIcon").GetComponent<Image>().overrideSprite);
+		output = Run("LeaderBoardManager ShowLeaderBoardUI");
+		Assert.Matches(@"Score 100 submitted[\s\S]*Leaderboard leaderboard_high_score: 1\. " + Environment.UserName + " 100", output);
+		Assert.Contains("[pop-up] Leaderboard 100: Score: 100\nRank:1", output);
+	}
+
+	[Fact]
+	public void GameServicesOnlyConnectWhileDisconnectedAndNothingWithoutServices()
+	{
+		var manager = Find("LeaderBoardManager").GetComponent<LeaderBoardManager>();
+		manager.hasServices = false;
+		Assert.Equal("", Run("LeaderBoardManager ShowLeaderBoardUI", "LeaderBoardManager ShowAchievementUI", "LeaderBoardManager ProfileAction"));
+		Assert.Equal(UM_ConnectionState.Disconnected, UM_GameServiceManager.Instance.ConnectionSate);
+		manager.hasServices = true;
+		foreach (var click in new[] { "ShowLeaderBoardUI", "ShowAchievementUI", "ResetAchievements" })
+		{
+			UM_GameServiceManager.Instance = new UM_GameServiceManager();
+			Assert.DoesNotMatch("submitted|Achievements:|Leaderboard leaderboard_high_score:", Run("LeaderBoardManager " + click));
+			Assert.Equal(UM_ConnectionState.Connected, UM_GameServiceManager.Instance.ConnectionSate);
+		}
+	}
+
+	[Fact]
+	public void AchievementsIncrementOrUnlock()
+	{
+		Run("LeaderBoardManager ShowAchievementUI", "LeaderBoardManager SubmitAchievement speed true 30", "LeaderBoardManager SubmitAchievement speed true 30");
+		var output = Run("LeaderBoardManager SubmitAchievement win false 5", "LeaderBoardManager ShowAchievementUI");
+		Assert.Contains("Achievements: speed 60% win 100%", output);
+		Assert.Equal("Achievements:" + Environment.NewLine, Run("LeaderBoardManager ResetAchievements", "LeaderBoardManager ShowAchievementUI"));
 	}
 }
