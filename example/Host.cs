@@ -90,6 +90,7 @@ public static class Host
 		services.PlayerID = Add<Text>("PlayerID");
 		var subscription = Add<WWWFormScore>("WWWFormScore");
 		subscription.Account = WWWFormScore.ChooseAccount.Zennetor;
+		subscription.Status = Add<Text>("Status");
 		var loading = Add<Loading>("Loading");
 		loading.bar = Add<Image>("LoadingBar");
 		loading.gameObject.SetActive(false);

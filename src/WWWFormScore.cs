@@ -33,21 +33,21 @@ public class WWWFormScore : MonoBehaviour
 	}
 	public ChooseAccount Account;
 
-	private Text Status;
+	public Text Status;
 
 	private string Email , url;
 	private WWWForm form;
 	IEnumerator Start()
 	{
-		// This coroutine yields before storing anything, so the "Country" read below comes from an
-		// earlier run, and only matches playerPrefsKey while it keeps its default.
+		// This coroutine yields before storing anything, so the country read below comes from an
+		// earlier run.
 		getGeographicalCoordinates ();
 
 		// Without a stored "PlayerGPS" e-mail, the base URL is requested with no parameters.
 		if (PlayerPrefs.HasKey ("PlayerGPS")) {
 			Email = PlayerPrefs.GetString ("PlayerGPS");
 			Name = Account.ToString ();
-			City = PlayerPrefs.GetString ("Country");
+			City = PlayerPrefs.GetString (playerPrefsKey);
 
 			// Each value is escaped so spaces or '&' in it cannot split the query.
 			highscore_url = "http://www.subscribe.example/xee/subscribe.php?name="+WWW.EscapeURL(Name)+"&email="+WWW.EscapeURL(Email)+"&city="+WWW.EscapeURL(City);

@@ -2,6 +2,7 @@
 // on. The engine stand-in is static, so the tests share one class.
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -15,6 +16,8 @@ public class JobTests
 		Time.timeScale = 1;
 		Application.hasQuit = false;
 		UM_GameServiceManager.Instance = new UM_GameServiceManager();
+		Environment.SetEnvironmentVariable("LOCATION", null);
+		File.Delete("PlayerPrefs.txt");
 		Host.Start();
 	}
 
@@ -195,5 +198,33 @@ public class JobTests
 		var output = Run("LeaderBoardManager SubmitAchievement win false 5", "LeaderBoardManager ShowAchievementUI");
 		Assert.Contains("Achievements: speed 60% win 100%", output);
 		Assert.Equal("Achievements:" + Environment.NewLine, Run("LeaderBoardManager ResetAchievements", "LeaderBoardManager ShowAchievementUI"));
+	}
+
+	static string SubscriptionUrl() => (string)typeof(WWWFormScore).GetField("highscore_url", BindingFlags.NonPublic | BindingFlags.Instance)
+		.GetValue(Find("WWWFormScore").GetComponent<WWWFormScore>());
+
+	// Jobs 12 and 13 reach the web services' replacement through HTTP_PROXY (see .ci/run).
+	[Fact]
+	public void SubscriptionSendsTheCountryStoredFromTheLocation()
+	{
+		PlayerPrefs.SetString("PlayerGPS", "jo doe@mail.example");
+		Environment.SetEnvironmentVariable("LOCATION", "52.52,13.40");
+		var build = Application.build;
+		Application.build = level => { build(level); Find("WWWFormScore").GetComponent<WWWFormScore>().playerPrefsKey = "Land"; };
+		Assert.Contains("Successjo doe@mail.example", Run("LevelSelection SplashScene", "wait 0.06"));
+		Assert.Equal("DE", PlayerPrefs.GetString("Land"));
+		Assert.Equal("Coutry DE", Find("Status").GetComponent<Text>().text);
+		Run("LevelSelection SplashScene", "wait 0.02");
+		Assert.Equal("http://www.subscribe.example/xee/subscribe.php?name=Zennetor&email=jo+doe%40mail.example&city=DE", SubscriptionUrl());
+	}
+
+	[Fact]
+	public void SubscriptionWithoutEmailOrCountryLogsTheErrorAndStoresNothing()
+	{
+		Environment.SetEnvironmentVariable("LOCATION", "0,0");
+		var output = Run("LevelSelection SplashScene", "wait 0.04");
+		Assert.Equal("www.subscribe.example/xee/subscribe.php", SubscriptionUrl());
+		Assert.Contains("Loading Error400 Bad Request", output);
+		Assert.False(PlayerPrefs.HasKey("Country"));
 	}
 }
