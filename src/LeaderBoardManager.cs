@@ -30,6 +30,12 @@ public class LeaderBoardManager : MonoBehaviour {
 			GameCenterManager.OnScoreSubmitted += OnScoreSubmitted;
 		}
 	}
+	void OnDisable() {
+		UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnected;
+		UM_GameServiceManager.OnPlayerDisconnected -= OnPlayerDisconnected;
+		GameCenterManager.OnAuthFinished -= OnAuthFinished;
+		GameCenterManager.OnScoreSubmitted -= OnScoreSubmitted;
+	}
 	void OnPlayerConnected() {
 		
 

@@ -96,7 +96,7 @@ public class WWWFormScore : MonoBehaviour
 			maximumWait--;
 		}
 		// Service didn't initialize in 20 seconds
-		if (maximumWait < 1 && Input.location.status == LocationServiceStatus.Failed) {
+		if (maximumWait < 1 || Input.location.status == LocationServiceStatus.Failed) {
 			Status.text = "Input location Stop";
 			Input.location.Stop ();
 			yield break;
@@ -111,6 +111,7 @@ public class WWWFormScore : MonoBehaviour
 		yield return www;
 		if (www.error != null) {
 			Status.text = www.error;
+			yield break;
 		}
 
 		//get string

@@ -1,5 +1,5 @@
 // A test a job of shared/JOBS.md through the example's scenes and commands, then the rules they rest
-// on. The engine stand-in is static, so the tests share one class.
+// on. One class, as the engine stand-in is static.
 using System;
 using System.IO;
 using System.Reflection;
@@ -166,8 +166,8 @@ public class JobTests
 	[Fact]
 	public void GameServicesConnectThenSubmitAndShow()
 	{
-		var output = Run("LeaderBoardManager ShowLeaderBoardUI", "wait 0.04");
-		Assert.Contains("[pop-up] Player Authed : ID: G:" + Environment.UserName, output);
+		var output = Run("LevelSelection SplashScene", "wait 0.02", "LeaderBoardManager ShowLeaderBoardUI", "wait 0.04");
+		Assert.Equal(1, Count(output, "[pop-up] Player Authed : ID: G:" + Environment.UserName));
 		Assert.Equal(Environment.UserName, Find("PlayerName").GetComponent<Text>().text);
 		Assert.NotNull(Find("PlayerIcon").GetComponent<Image>().overrideSprite);
 		output = Run("LeaderBoardManager ShowLeaderBoardUI");

@@ -37,6 +37,7 @@ public class Object
 		o.destroyed = true;
 		if (o is GameObject g)
 		{
+			g.SetActive(false);
 			PlayerLoop.objects.Remove(g);
 			g.components.ForEach(c => c.destroyed = true);
 		}
@@ -70,10 +71,10 @@ public class GameObject : Object
 
 	public void SetActive(bool value)
 	{
-		bool enabling = value && !active;
+		bool changed = value != active;
 		active = value;
-		if (enabling)
-			foreach (var b in components.OfType<MonoBehaviour>().Where(b => b.state > 0)) PlayerLoop.Call(b, "OnEnable");
+		if (changed)
+			foreach (var b in components.OfType<MonoBehaviour>().Where(b => b.state > 0)) PlayerLoop.Call(b, value ? "OnEnable" : "OnDisable");
 	}
 
 	public static GameObject FindGameObjectWithTag(string tag) => PlayerLoop.objects.FirstOrDefault(o => o.active && o.tag == tag);
@@ -117,9 +118,8 @@ public enum ForceMode { Impulse }
 public class Rigidbody : Component
 {
 	public Vector3 velocity;
-	public float mass = 1;
 
-	public void AddForce(Vector3 force, ForceMode mode) => velocity = velocity + force * (1 / mass);
+	public void AddForce(Vector3 force, ForceMode mode) => velocity = velocity + force;
 }
 
 public class Collider : Component { }
