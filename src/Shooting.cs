@@ -43,19 +43,18 @@ public class Shooting : MonoBehaviour
 	}
 	 void Fire()
 	{
-			GameObject bullet = Instantiate (Bullet, bulletSpwanPoint.transform.position, Bullet.transform.rotation) as GameObject;
-			Vector3 dirction = bulletSpwanPoint.transform.position - bullet.transform.position;
+			GameObject bullet = Instantiate (Bullet, bulletSpwanPoint.transform.position, Bullet.transform.rotation);
 				bullet.GetComponent<Rigidbody> ().AddForce (Vector3.forward*60 , ForceMode.Impulse);
 				print ("Fired");
 	}
 
 	void AiEnemyFire()
 	{
-			GameObject bullet = Instantiate (Bullet, bulletSpwanPoint.transform.position, Bullet.transform.rotation) as GameObject;
+			GameObject bullet = Instantiate (Bullet, bulletSpwanPoint.transform.position, Bullet.transform.rotation);
 			// The offset is not normalized, so the impulse grows with distance: 10 units away with
 			// speed 5 gives magnitude 50.
-			Vector3 dirction = PlayerPosition.transform.position - bulletSpwanPoint.transform.position;
-				bullet.GetComponent<Rigidbody> ().AddForce (dirction * speed , ForceMode.Impulse);
+			Vector3 direction = PlayerPosition.transform.position - bulletSpwanPoint.transform.position;
+				bullet.GetComponent<Rigidbody> ().AddForce (direction * speed , ForceMode.Impulse);
 				print ("Fired");
 	}
 

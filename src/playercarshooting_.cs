@@ -31,11 +31,9 @@ public class playercarshooting_ : MonoBehaviour
     {
 
         // Needs a Rigidbody on the Bullet prefab, or AddForce throws.
-        GameObject _bullet = Instantiate(Bullet, bulletSpwanPoint.transform.position, Bullet.transform.rotation);
+        GameObject bullet = Instantiate(Bullet, bulletSpwanPoint.transform.position, Bullet.transform.rotation);
 
-        Vector3 _velocity = bulletSpwanPoint.transform.position - _bullet.transform.position;
-
-        _bullet.GetComponent<Rigidbody>().AddForce(Vector3.forward * 60f, ForceMode.Impulse);
+        bullet.GetComponent<Rigidbody>().AddForce(Vector3.forward * 60f, ForceMode.Impulse);
 
         print("Fired");
     }
@@ -43,15 +41,15 @@ public class playercarshooting_ : MonoBehaviour
     void AiEnemyFire()
     {
 
-        GameObject _anotherbullet = Instantiate(Bullet, bulletSpwanPoint.transform.position, Bullet.transform.rotation);
+        GameObject bullet = Instantiate(Bullet, bulletSpwanPoint.transform.position, Bullet.transform.rotation);
 
        
 
         // Not normalized, so the impulse grows with distance: a player 10 units away with speed 5
         // gives an impulse of 50.
-        Vector3 _velocity = PlayerPosition.transform.position - bulletSpwanPoint.transform.position;
+        Vector3 direction = PlayerPosition.transform.position - bulletSpwanPoint.transform.position;
 
-        _anotherbullet.GetComponent<Rigidbody>().AddForce(_velocity * speed, ForceMode.Impulse);
+        bullet.GetComponent<Rigidbody>().AddForce(direction * speed, ForceMode.Impulse);
 
         print("Fired");
     }
