@@ -91,10 +91,10 @@ public class LeaderBoardManager : MonoBehaviour {
 		}
 	}
 
-	public void SubmitAchievement (string ACH_ID , bool isInceamentalACH, float incValue) {
+	public void SubmitAchievement (string ACH_ID , bool isIncrementalACH, float incValue) {
 		// Incremental achievements advance by incValue. Others unlock outright and ignore
 		// incValue.
-		if(isInceamentalACH) {
+		if(isIncrementalACH) {
 			UM_GameServiceManager.Instance.IncrementAchievement(ACH_ID , incValue);
 		} else {
 			UM_GameServiceManager.Instance.UnlockAchievement (ACH_ID);
@@ -123,10 +123,10 @@ public class LeaderBoardManager : MonoBehaviour {
 
 		if(result.IsSucceeded) {
 			// Reads the all-time score within the friends collection.
-			GK_Score currenPlayerScore = result.Leaderboard.GetCurrentPlayerScore(GK_TimeSpan.ALL_TIME, GK_CollectionType.FRIENDS);
+			GK_Score currentPlayerScore = result.Leaderboard.GetCurrentPlayerScore(GK_TimeSpan.ALL_TIME, GK_CollectionType.FRIENDS);
 			
-			IOSNativePopUpManager.showMessage("Leaderboard " + currenPlayerScore.LongScore, "Score: " + currenPlayerScore.LongScore + "\n" + 
-			                                  "Rank:" + currenPlayerScore.Rank);
+			IOSNativePopUpManager.showMessage("Leaderboard " + currentPlayerScore.LongScore, "Score: " + currentPlayerScore.LongScore + "\n" + 
+			                                  "Rank:" + currentPlayerScore.Rank);
 		}
     }
 	
@@ -163,8 +163,8 @@ public class LeaderBoardManager : MonoBehaviour {
 			{
 				if(UM_GameServiceManager.Instance.Player.SmallPhoto != null)
 				{
-					Texture2D Profile = UM_GameServiceManager.Instance.Player.SmallPhoto;
-					PlayerIcon.overrideSprite = Sprite.Create(Profile, new Rect(0, 0, Profile.width, Profile.height), new Vector2(0.5f, 0.5f), 100.0f);
+					Texture2D profile = UM_GameServiceManager.Instance.Player.SmallPhoto;
+					PlayerIcon.overrideSprite = Sprite.Create(profile, new Rect(0, 0, profile.width, profile.height), new Vector2(0.5f, 0.5f), 100.0f);
 
 
 				}else if(!isAvatarLoaded)

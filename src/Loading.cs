@@ -3,38 +3,38 @@ using UnityEngine.UI;
 public class Loading : MonoBehaviour {
 
 	public Image bar;
-	AsyncOperation a;
-	bool isAdd;
+	AsyncOperation operation;
+	bool isAdShown;
 
 	void Start () {
 	}
 	
 	public void levelName(string levelName)
 	{
-		a = Application.LoadLevelAsync(levelName);
+		operation = Application.LoadLevelAsync(levelName);
 	}
 	public void levelName(int levelNo)
 	{
-		a = Application.LoadLevelAsync(levelNo);
+		operation = Application.LoadLevelAsync(levelNo);
 	}
 
 
 
 	/// <summary>
-	/// Call one of the levelName overloads before this object updates, since a is read every frame.
+	/// Call one of the levelName overloads before this object updates, since operation is read every frame.
 	/// </summary>
 	void Update () {
 
-		bar.fillAmount = a.progress;
+		bar.fillAmount = operation.progress;
 
-		if(a.progress >0.5f && !isAdd)
+		if(operation.progress >0.5f && !isAdShown)
 		{
-			isAdd = true;
+			isAdShown = true;
 			print ("ads Time");
 		
 		}
 
-		if(a.isDone)Destroy (gameObject);
+		if(operation.isDone)Destroy (gameObject);
 
 	}
 

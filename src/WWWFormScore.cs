@@ -14,7 +14,7 @@ public class WWWFormScore : MonoBehaviour
 	/// <summary>
 	/// The url that receives the subscription data
 	/// </summary>
-	private string highscore_url = "www.subscribe.example/xee/subscribe.php";
+	private string subscribeUrl = "www.subscribe.example/xee/subscribe.php";
 	private string playName = "Player 1";
 	private int score = -1;
 	public string playerPrefsKey="Country";
@@ -50,11 +50,11 @@ public class WWWFormScore : MonoBehaviour
 			City = PlayerPrefs.GetString (playerPrefsKey);
 
 			// Each value is escaped so spaces or '&' in it cannot split the query.
-			highscore_url = "http://www.subscribe.example/xee/subscribe.php?name="+WWW.EscapeURL(Name)+"&email="+WWW.EscapeURL(Email)+"&city="+WWW.EscapeURL(City);
+			subscribeUrl = "http://www.subscribe.example/xee/subscribe.php?name="+WWW.EscapeURL(Name)+"&email="+WWW.EscapeURL(Email)+"&city="+WWW.EscapeURL(City);
 
 		}
 
-		WWW www = new WWW(highscore_url);
+		WWW www = new WWW(subscribeUrl);
 
 
 

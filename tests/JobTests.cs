@@ -200,7 +200,7 @@ public class JobTests
 		Assert.Equal("Achievements:" + Environment.NewLine, Run("LeaderBoardManager ResetAchievements", "LeaderBoardManager ShowAchievementUI"));
 	}
 
-	static string SubscriptionUrl() => (string)typeof(WWWFormScore).GetField("highscore_url", BindingFlags.NonPublic | BindingFlags.Instance)
+	static string SubscriptionUrl() => (string)typeof(WWWFormScore).GetField("subscribeUrl", BindingFlags.NonPublic | BindingFlags.Instance)
 		.GetValue(Find("WWWFormScore").GetComponent<WWWFormScore>());
 
 	// Jobs 12 and 13 reach the web services' replacement through HTTP_PROXY (see .ci/run).
