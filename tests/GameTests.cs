@@ -1,5 +1,5 @@
-// A test a job of shared/JOBS.md through the example's scenes and commands, then the rules they rest
-// on. One class, as the engine stand-in is static.
+// Tests each part of the game through the example's scenes and commands, then the rules it rests on.
+// One class, as the engine stand-in is static.
 using System;
 using System.IO;
 using System.Reflection;
@@ -7,11 +7,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class JobTests
+public class GameTests
 {
 	static readonly string[] ToGamePlay = { "LevelSelection Level1", "wait 2.02" };
 
-	public JobTests()
+	public GameTests()
 	{
 		Time.timeScale = 1;
 		Application.hasQuit = false;
@@ -203,7 +203,7 @@ public class JobTests
 	static string SubscriptionUrl() => (string)typeof(WWWFormScore).GetField("subscribeUrl", BindingFlags.NonPublic | BindingFlags.Instance)
 		.GetValue(Find("WWWFormScore").GetComponent<WWWFormScore>());
 
-	// Jobs 12 and 13 reach the web services' replacement through HTTP_PROXY (see .ci/run).
+	// The subscription and the geocoding reach the services' replacement through HTTP_PROXY (see .ci/run).
 	[Fact]
 	public void SubscriptionSendsTheCountryStoredFromTheLocation()
 	{
